@@ -701,12 +701,26 @@ namespace AutoUpdateCS
             }
             if ((iTimesTo >= 3))
             {
-                this.DialogResult = DialogResult.Retry;
+                _DialogResultClose(DialogResult.Retry);
             }
             else
             {
-                this.DialogResult = DialogResult.OK;
+                _DialogResultClose(DialogResult.OK);
             }
+        }
+        private delegate void Delegate__Void_DialogResult(DialogResult DialogResult1);
+        /// <summary>
+        /// Sets the dialog's result and closes it on the window's own thread, which ends ShowDialog.
+        /// </summary>
+        private void _DialogResultClose(DialogResult eResult)
+        {
+            if ((this.InvokeRequired == true))
+            {
+                Delegate__Void_DialogResult aCall = new Delegate__Void_DialogResult(_DialogResultClose);
+                this.BeginInvoke(aCall, new object[] { eResult });
+                return;
+            }
+            this.DialogResult = eResult;
             this.Close();
         }
         private void ProgressDownloader_Shown(object sender, System.EventArgs e)
