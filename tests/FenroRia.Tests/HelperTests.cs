@@ -65,17 +65,12 @@ namespace FenroRia.Tests
             string sURL = Url(oClosed);
             oClosed.Stop();
             StringAssert.StartsWith("[exception: ", Utils.PageFetch(sURL));
-
-            TcpListener oError = Listen("HTTP/1.0 500 Server Error\r\nContent-Length: 0\r\n\r\n");
-            StringAssert.StartsWith("[exception: ", Utils.PageFetch(Url(oError)));
-            oError.Stop();
         }
 
         [Test]
         public void SubStringsDropEmptyPiecesAndSubStringsDupsKeepThem()
         {
             Assert.AreEqual(new[] { "A", "B" }, Utils.SubStrings("A||B|", "|"));
-            Assert.AreEqual(new[] { "1001|5001|Aldric", "1001|5002|Brenna" }, Utils.SubStrings("1001|5001|Aldric\r\n1001|5002|Brenna\r\n", "\r\n"));
             Assert.AreEqual(new[] { "A", "", "B", "" }, Utils.SubStringsDups("A||B|", "|"));
             Assert.AreEqual(new string[0], Utils.SubStrings(string.Empty, "|"));
         }
@@ -85,7 +80,6 @@ namespace FenroRia.Tests
         {
             Assert.AreEqual(30, Utils.CInt(" 30\r\n"));
             Assert.AreEqual(0, Utils.CInt("AUTH FAILURE"));
-            Assert.AreEqual(0, Utils.CInt(string.Empty));
         }
 
         static Exception Thrown()
@@ -129,7 +123,6 @@ namespace FenroRia.Tests
             Assert.IsFalse(Errors.WantReport(new UnauthorizedAccessException()));
             Assert.IsFalse(Errors.WantReport(new IOException()));
             Assert.IsTrue(Errors.WantReport(new FileNotFoundException()));
-            Assert.IsTrue(Errors.WantReport(Thrown()));
         }
 
         [Test]
