@@ -376,7 +376,7 @@ namespace AutoUpdateCS
                         int iAvailable = aSocket.Available;
                         if ((iAvailable > 4096))
                         {
-                            aSocket.Receive(aByte, 4096, SocketFlags.Partial);
+                            aSocket.Receive(aByte, 4096, SocketFlags.None);
                             mem.Write(aByte, 0, 4096);
                         }
                         else
@@ -471,7 +471,7 @@ namespace AutoUpdateCS
                             int iAvailable = aSocket.Available;
                             if ((iAvailable > 4096))
                             {
-                                aSocket.Receive(aByte, 4096, SocketFlags.Partial);
+                                aSocket.Receive(aByte, 4096, SocketFlags.None);
                                 mem.Write(aByte, 0, 4096);
                             }
                             else
@@ -525,6 +525,7 @@ namespace AutoUpdateCS
             }
             catch
             {
+                _TotalDownloaded -= iThisInstance;
                 return false;
             }
             mem.Position = 0;
@@ -614,7 +615,7 @@ namespace AutoUpdateCS
                         int iAvailable = aSocket.Available;
                         if ((iAvailable > 4096))
                         {
-                            aSocket.Receive(aByte, 4096, SocketFlags.Partial);
+                            aSocket.Receive(aByte, 4096, SocketFlags.None);
                             mem.Write(aByte, 0, 4096);
                         }
                         else
@@ -676,7 +677,7 @@ namespace AutoUpdateCS
             this._FileOn = 0;
             foreach (string i in aFiles)
             {
-                this._TotalSize = (this._TotalSize + SizeOfDownload(i));
+                this._TotalSize = (this._TotalSize + Math.Max(0, SizeOfDownload(i)));
             }
             _TotalStarted = System.DateTime.Now;
             _TotalDownloaded = 0;
@@ -688,7 +689,7 @@ namespace AutoUpdateCS
                 try
                 {
                     _FileOn += 1;
-                    while (!(DownloadThisFile(url, sDir) || (iTimesTo >= 3)))
+                    while (!((iTimesTo >= 3) || DownloadThisFile(url, sDir)))
                     {
                         iTimesTo++;
                     }
@@ -697,6 +698,8 @@ namespace AutoUpdateCS
                 }
                 catch
                 {
+                    iTimesTo = 3;
+                    break;
                 }
             }
             if ((iTimesTo >= 3))

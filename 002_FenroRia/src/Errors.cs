@@ -52,9 +52,10 @@ public class Errors {
                 oEventLog.MachineName = Dns.GetHostName().ToUpper();
                 oEventLog.Source = GetFileFromExceptionText(explorerPath);
                 oEventLog.Log = Utils.GetAppSetting("EventLogName");
-                oEventLog.WriteEntry(GetAllErrorDetails(e), EventLogEntryType.Error, 0, 0, Utils.StrToBytes(e.Data.ToString()));
+                oEventLog.WriteEntry(GetAllErrorDetails(e), EventLogEntryType.Error, 0, 0, Utils.StrToBytes(string.Join("\r\n", e.Data.Cast<System.Collections.DictionaryEntry>().Select(d => d.Key + ": " + d.Value).ToArray())));
             } catch { }
         }
+        oEventLog.Dispose();
 
         if (sEmailSuccess != "success") {
             return "--COULD NOT SEND EMAIL--" + "\r\n\r\n" + ErrorDetails(e);
@@ -76,9 +77,10 @@ public class Errors {
                 oEventLog.Source = GetFileFromExceptionText(explorerPath);
                 oEventLog.Log = Utils.GetAppSetting("EventLogName");
 
-                oEventLog.WriteEntry(GetAllErrorDetails(e), EventLogEntryType.Error, 0, 0, Utils.StrToBytes(e.Data.ToString()));
+                oEventLog.WriteEntry(GetAllErrorDetails(e), EventLogEntryType.Error, 0, 0, Utils.StrToBytes(string.Join("\r\n", e.Data.Cast<System.Collections.DictionaryEntry>().Select(d => d.Key + ": " + d.Value).ToArray())));
             } catch { }
         }
+        oEventLog.Dispose();
     }
 
     private static string Version {
@@ -106,6 +108,7 @@ public class Errors {
             //write to event log that event messaging failed
             Errors.ErrorHandler(e, true, true);
         }
+        oEventLog.Dispose();
     }
 
     /// <summary>
@@ -165,10 +168,10 @@ public class Errors {
 
                     st += "[FILE]      " + sFile.Trim() + "\r\n";
 
-                    if ((e.TargetSite.Attributes & System.Reflection.MethodAttributes.Private) > 0) {
+                    if ((e.TargetSite.Attributes & System.Reflection.MethodAttributes.MemberAccessMask) == System.Reflection.MethodAttributes.Private) {
                         st += "[METHOD]    this." + e.TargetSite.Name + "()\r\n";
                     } else if ((e.TargetSite.Attributes & System.Reflection.MethodAttributes.Static) > 0) {
-                        st += "[METHOD]    " + aFrames[aFrames.Length - 1].GetMethod().ReflectedType.Namespace + ".";
+                        st += "[METHOD]    " + aFrames[0].GetMethod().ReflectedType.Namespace + ".";
                         st += e.TargetSite.Name + "()\r\n";
                     } else {
                         st += "[METHOD]    " + e.TargetSite.Name + "()\r\n";
@@ -217,9 +220,9 @@ public class Errors {
         try {
             if (e.Data != null && e.Data.Count > 0) {
                 st += "[DATA]\r\n";
-                System.Collections.IEnumerator enumError = e.Data.GetEnumerator();
+                System.Collections.IDictionaryEnumerator enumError = e.Data.GetEnumerator();
                 while (enumError.MoveNext())
-                    st += enumError.Current.ToString() + "\r\n";
+                    st += enumError.Key + ": " + enumError.Value + "\r\n";
                 st += "-----------------------------------------------------------\r\n";
             }
         } catch {
@@ -271,14 +274,14 @@ public class Errors {
         }
         st += "</div>\r\n";
         st += "<div class=\"ErrorContent\">\r\n";
-        st += e.StackTrace.Replace("\r\n", "<BR>\r\n").Replace(" in c:\\", " in:<br><b>C:\\").Replace(".cs:line ", ".cs</b>&nbsp; (<font color=\"red\"><b>line ") + "</b></font>)\r\n";
+        st += (e.StackTrace ?? string.Empty).Replace("\r\n", "<BR>\r\n").Replace(" in c:\\", " in:<br><b>C:\\").Replace(".cs:line ", ".cs</b>&nbsp; (<font color=\"red\"><b>line ") + "</b></font>)\r\n";
         st += "</div>\r\n";
 
         if (e.Data != null && e.Data.Count > 0) {
             st += "<div class=\"ErrorContent\" style=\"background-color: #e0e0ff\">\r\n";
-            System.Collections.IEnumerator enumError = e.Data.GetEnumerator();
+            System.Collections.IDictionaryEnumerator enumError = e.Data.GetEnumerator();
             while (enumError.MoveNext())
-                st += enumError.Current.ToString() + "\r\n";
+                st += enumError.Key + ": " + enumError.Value + "\r\n";
             st += "</div>\r\n";
         }
         return st;

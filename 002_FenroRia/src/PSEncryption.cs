@@ -105,8 +105,11 @@ public class PSEncryption {
         // byte array that is the same length as the ciphertext (often a bit larger).
         byte[] plainTextBytes = new byte[cipherTextBytes.Length];
 
-        // Decrypt our data.
-        int decryptedByteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+        // Decrypt our data: Read may return less than all of it at a time.
+        int decryptedByteCount = 0;
+        int readByteCount;
+        while ((readByteCount = cryptoStream.Read(plainTextBytes, decryptedByteCount, plainTextBytes.Length - decryptedByteCount)) > 0)
+            decryptedByteCount += readByteCount;
 
         // Release resources.
         memoryStream.Close();

@@ -54,6 +54,17 @@ namespace FenroRia.Tests
         }
 
         [Test]
+        public void AFileThatCannotBeSavedFailsTheDownloadWindow()
+        {
+            using (ProgressDownloader frmDownloader = new ProgressDownloader())
+            {
+                frmDownloader.FilesToDownload.Add("http://updates.example/AutoUpdateTest/New.txt");
+                frmDownloader.PathToSaveTo = InFolder("NoSuchFolder");
+                Assert.AreEqual(DialogResult.Retry, frmDownloader.ShowDialog());
+            }
+        }
+
+        [Test]
         public void PauseThenCancelInTheDownloadWindowInstallsNothing()
         {
             string sPausedTitle = null;

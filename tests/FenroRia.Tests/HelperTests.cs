@@ -18,7 +18,7 @@ namespace FenroRia.Tests
         /// <summary>
         /// Opens a listener on 127.0.0.1 that answers each connection with sReply, or holds it unanswered when sReply is null.
         /// </summary>
-        static TcpListener Listen(string sReply)
+        internal static TcpListener Listen(string sReply)
         {
             TcpListener oListener = new TcpListener(IPAddress.Loopback, 0);
             oListener.Start();
@@ -115,6 +115,9 @@ namespace FenroRia.Tests
             string sHtml = Errors.ErrorDetails(e);
             StringAssert.Contains("<div class=\"ErrorTitle\">\r\nouter reason<BR>\r\ninner reason<BR>\r\n</div>", sHtml);
             StringAssert.Contains("<div class=\"ErrorContent\">", sHtml);
+
+            // An exception that was made but never thrown has no stack trace.
+            StringAssert.Contains("never thrown<BR>", Errors.ErrorHandler(new InvalidOperationException("never thrown"), false, false));
         }
 
         [Test]

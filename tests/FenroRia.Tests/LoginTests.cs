@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -58,6 +60,25 @@ namespace FenroRia.Tests
         }
 
         [Test]
+        public void AnAnnouncementReplyWithoutItsColoursGivesTheOfflineStatus()
+        {
+            // The announcement server's requests go through a proxy that answers with an error page.
+            TcpListener oErrorPage = HelperTests.Listen("HTTP/1.0 200 OK\r\nContent-Length: 13\r\n\r\nService Error");
+            IWebProxy oProxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)oErrorPage.LocalEndpoint).Port + "/");
+            try
+            {
+                TestSupport.Call(frm, "GetAnnouncements");
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = oProxy;
+                oErrorPage.Stop();
+            }
+            Assert.AreEqual("The announcement server is temporarily offline.", TestSupport.Status(frm));
+        }
+
+        [Test]
         public void LogInToEaxiaListsTheCharactersAndLaunchWritesTheSal()
         {
             Assert.AreEqual("Ready.", TestSupport.LogIn(frm, "TESTER", "secret", 0, "btnLogin"));
@@ -73,7 +94,7 @@ namespace FenroRia.Tests
         public void LogInFailuresGiveTheirMessages()
         {
             Assert.AreEqual("The account 'NOBODY' doesn't exist.", TestSupport.LogIn(frm, "NOBODY", "secret", 0, "ddlAccount"));
-            Assert.AreEqual("Wrong password for account 'TESTER'.", TestSupport.LogIn(frm, "TESTER", "wrong", 0, "ddlGame"));
+            Assert.AreEqual("Wrong password for account 'TESTER'.", TestSupport.LogIn(frm, "TESTER", "wrong#1", 0, "ddlGame"));
             Assert.AreEqual("There seems to be a problem with your account.", TestSupport.LogIn(frm, "BROKEN", "secret", 0, "ddlMode"));
         }
 

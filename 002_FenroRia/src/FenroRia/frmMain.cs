@@ -399,7 +399,7 @@ namespace FenroRia
                 StatusMessage = "Timed out trying to reach the announcement server!";
                 return;                
             }
-            else if (sResult.StartsWith("[exception: "))
+            else if (sResult.StartsWith("[exception: ") || Utils.SubStrings(sResult, "|").Length < 3)
             {
                 StatusMessage = "The announcement server is temporarily offline.";
                 return;
@@ -414,7 +414,7 @@ namespace FenroRia
                 StatusMessage = "Timed out trying to reach the announcement server!";
                 return;
             }
-            else if (sResult.StartsWith("[exception: "))
+            else if (sResult.StartsWith("[exception: ") || Utils.SubStrings(sResult, "|").Length < 3)
             {
                 StatusMessage = "The announcement server is temporarily offline.";
                 return;
@@ -466,7 +466,7 @@ namespace FenroRia
             // --------------------------------------------------------------
             StatusMessage = "Connecting to " + GameName + "...";
             string sResult = Utils.PageFetch("http://www.gamenet.example/c/faster.php?req=status&ac=" +
-                                             txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=0");
+                                             Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=0");
 
             // Account VALIDATION/ACTIVITY
             if (sResult == "[timeout]")
@@ -550,7 +550,7 @@ namespace FenroRia
             // Get slots:
             StatusMessage = "Connecting to gamenet.example to obtain character slot information...";
             sResult = Utils.PageFetch("http://www.gamenet.example/c/faster.php?req=qua&ac=" +
-                                      txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=0");
+                                      Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=0");
 
             if (sResult == "[timeout]")
             {
@@ -575,7 +575,7 @@ namespace FenroRia
 
             // Obtain characters list:
             sResult = Utils.PageFetch("http://www.gamenet.example/c/faster.php?req=char&ac=" +
-		                              txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=0");
+		                              Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=0");
 
             if (sResult == "[timeout]")
             {
@@ -612,7 +612,7 @@ namespace FenroRia
             // --------------------------------------------------------------
             StatusMessage = "Connecting to " + GameName + "...";
             string sResult = Utils.PageFetch("http://game.realmtwo.example/c/index.php?req=status&ac=" +
-                                             txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=1");
+                                             Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=1");
 
             // Account VALIDATION/ACTIVITY
             if (sResult == "[timeout]")
@@ -696,7 +696,7 @@ namespace FenroRia
             // Get slots:
             StatusMessage = "Connecting to gamenet.example to obtain character slot information...";
             sResult = Utils.PageFetch("http://game.realmtwo.example/c/index.php?req=qua&ac=" +
-                                      txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=1");
+                                      Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=1");
 
             if (sResult == "[timeout]")
             {
@@ -721,7 +721,7 @@ namespace FenroRia
 
             // Obtain characters list:
             sResult = Utils.PageFetch("http://game.realmtwo.example/c/index.php?req=char&ac=" +
-		                              txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=1");
+		                              Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=1");
 
             if (sResult == "[timeout]")
             {
@@ -758,7 +758,7 @@ namespace FenroRia
             // --------------------------------------------------------------
             StatusMessage = "Connecting to " + GameName + "...";
             string sResult = Utils.PageFetch("http://game.realmtwo.example/c/index.php?req=status&ac=" +
-                                             txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=3");
+                                             Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=3");
 
             // Account VALIDATION/ACTIVITY
             if (sResult == "[timeout]")
@@ -842,7 +842,7 @@ namespace FenroRia
             // Get slots:
             StatusMessage = "Connecting to gamenet.example to obtain character slot information...";
             sResult = Utils.PageFetch("http://game.realmtwo.example/c/index.php?req=qua&ac=" +
-                                      txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=3");
+                                      Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=3");
 
             if (sResult == "[timeout]")
             {
@@ -867,7 +867,7 @@ namespace FenroRia
 
             // Obtain characters list:
             sResult = Utils.PageFetch("http://game.realmtwo.example/c/index.php?req=char&ac=" +
-		                              txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=3");
+		                              Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=3");
 
             if (sResult == "[timeout]")
             {
@@ -904,7 +904,7 @@ namespace FenroRia
             // --------------------------------------------------------------
             StatusMessage = "Connecting to " + GameName + "...";
             string sResult = Utils.PageFetch("http://game.realmthree.example/c/index.php?req=status&ac=" +
-                                             txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=2");
+                                             Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=2");
 
             // Account VALIDATION/ACTIVITY
             if (sResult == "[timeout]")
@@ -988,7 +988,7 @@ namespace FenroRia
             // Get slots:
             StatusMessage = "Connecting to gamenet.example to obtain character slot information...";
             sResult = Utils.PageFetch("http://game.realmthree.example/c/index.php?req=qua&ac=" +
-                                      txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=2");
+                                      Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=2");
 
             if (sResult == "[timeout]")
             {
@@ -1013,7 +1013,7 @@ namespace FenroRia
 
             // Obtain characters list:
             sResult = Utils.PageFetch("http://game.realmthree.example/c/index.php?req=char&ac=" +
-		                              txtAccount.Text.Trim() + "&pw=" + txtPassword.Text.Trim() + "&g=2");
+		                              Uri.EscapeDataString(Account.Trim()) + "&pw=" + Uri.EscapeDataString(Password.Trim()) + "&g=2");
 
             if (sResult == "[timeout]")
             {
