@@ -485,8 +485,8 @@ namespace AutoUpdateCS
                             _TotalDownloaded = (_TotalDownloaded + ((iAvailable > 4096) ? 4096 : iAvailable));
                             _ProgressCurrentValue(iThisInstance);
                             _ProgressOverallValue(_TotalDownloaded);
-                            double dSpeed = (((((double)(_TotalDownloaded)) / 1024d) / (((double)(aSpan.TotalMilliseconds)) / 1000d)));
-                            double dTimeLeft = ((((double)(_TotalSize)) - ((double)(_TotalDownloaded))) / (dSpeed * 1024d));
+                            double dSpeed = ((_TotalDownloaded / 1024d) / (aSpan.TotalMilliseconds / 1000d));
+                            double dTimeLeft = ((_TotalSize - _TotalDownloaded) / (dSpeed * 1024d));
                             this._EstimatedTimeRemaining("Remaining time:  " + PrettyTimeLeft((int)dTimeLeft) + " (" + dSpeed.ToString("#,##0.#") + " KB/s)");
                         }
                         else
@@ -547,15 +547,15 @@ namespace AutoUpdateCS
                 }
             }
             FileStream fOutput = new FileStream((sDir + ("\\" + AutoUpdate_Utils.SafeDownloadFilename(aData.FileName))), System.IO.FileMode.CreateNew);
-            int SendFlag;
+            int iByte;
             while (true)
             {
-                SendFlag = mem.ReadByte();
-                if ((SendFlag == -1))
+                iByte = mem.ReadByte();
+                if ((iByte == -1))
                 {
                     break;
                 }
-                fOutput.WriteByte(((byte)(SendFlag)));
+                fOutput.WriteByte(((byte)(iByte)));
             }
             fOutput.Close();
             fOutput.Dispose();
@@ -664,7 +664,7 @@ namespace AutoUpdateCS
         public List<string> FilesToDownload = new List<string>();
         public string PathToSaveTo = Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory);
         private Thread trdDownloader;
-        private void DownloadTest()
+        private void DownloadFiles()
         {
             List<string> aFiles = new List<string>();
             string sDir = "";
@@ -675,34 +675,34 @@ namespace AutoUpdateCS
             }
             _FileCount = aFiles.Count;
             this._FileOn = 0;
-            foreach (string i in aFiles)
+            foreach (string sURL in aFiles)
             {
-                this._TotalSize = (this._TotalSize + Math.Max(0, SizeOfDownload(i)));
+                this._TotalSize = (this._TotalSize + Math.Max(0, SizeOfDownload(sURL)));
             }
             _TotalStarted = System.DateTime.Now;
             _TotalDownloaded = 0;
             _ProgressOverallMinMax(0, _TotalSize);
-            int iTimesTo = 0;
-            foreach (string url in aFiles)
+            int iTries = 0;
+            foreach (string sURL in aFiles)
             {
-                iTimesTo = 0;
+                iTries = 0;
                 try
                 {
                     _FileOn += 1;
-                    while (!((iTimesTo >= 3) || DownloadThisFile(url, sDir)))
+                    while (!((iTries >= 3) || DownloadThisFile(sURL, sDir)))
                     {
-                        iTimesTo++;
+                        iTries++;
                     }
-                    if ((iTimesTo >= 3))
+                    if ((iTries >= 3))
                         break;
                 }
                 catch
                 {
-                    iTimesTo = 3;
+                    iTries = 3;
                     break;
                 }
             }
-            if ((iTimesTo >= 3))
+            if ((iTries >= 3))
             {
                 _DialogResultClose(DialogResult.Retry);
             }
@@ -728,7 +728,7 @@ namespace AutoUpdateCS
         }
         private void ProgressDownloader_Shown(object sender, System.EventArgs e)
         {
-            trdDownloader = new Thread(new ThreadStart(DownloadTest));
+            trdDownloader = new Thread(new ThreadStart(DownloadFiles));
             trdDownloader.IsBackground = true;
             trdDownloader.Start();
         }
