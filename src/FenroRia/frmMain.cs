@@ -275,7 +275,7 @@ namespace FenroRia
                 return (string)this.Invoke(d, new object[] { });
             }
             lock (locker)
-            { return ((ComboBoxImagesItem)ddlGame.SelectedItem).ToString(); }
+            { return ddlGame.SelectedItem.ToString(); }
         }
 
         // --------------------------------------------------------------
@@ -434,8 +434,7 @@ namespace FenroRia
                 StatusMessage = "The announcement server is temporarily offline.";
                 return;
             }
-            string sMessage = sResult;
-            SetAnnouncements(sMessage, cFore, cBack);
+            SetAnnouncements(sResult, cFore, cBack);
             StatusMessage = "Ready.";
             // --------------------------------------------------------------
             // Auto-login, if account gets read:
@@ -492,8 +491,7 @@ namespace FenroRia
             }
             else
             {
-                int iStatus = Utils.CInt(sResult);
-                EO_AccountStatus eStatus = (EO_AccountStatus)iStatus;
+                EO_AccountStatus eStatus = (EO_AccountStatus)Utils.CInt(sResult);
                 switch (eStatus)
                 {
                     case EO_AccountStatus.Banned:
@@ -594,8 +592,8 @@ namespace FenroRia
             try
             {
                 // Populate character server:
-                foreach (string sResult2Line in Utils.SubStrings(sResult, "\r\n"))
-                    { LBAdd(sResult2Line); }
+                foreach (string sLine in Utils.SubStrings(sResult, "\r\n"))
+                    { LBAdd(sLine); }
             }
             catch { }
 
@@ -638,8 +636,7 @@ namespace FenroRia
             }
             else
             {
-                int iStatus = Utils.CInt(sResult);
-                HR_AccountStatus eStatus = (HR_AccountStatus)iStatus;
+                HR_AccountStatus eStatus = (HR_AccountStatus)Utils.CInt(sResult);
                 switch (eStatus)
                 {
                     case HR_AccountStatus.Banned:
@@ -740,8 +737,8 @@ namespace FenroRia
             try
             {
                 // Populate character server:
-                foreach (string sResult2Line in Utils.SubStrings(sResult, "\r\n"))
-                { LBAdd(sResult2Line); }
+                foreach (string sLine in Utils.SubStrings(sResult, "\r\n"))
+                { LBAdd(sLine); }
             }
             catch { }
 
@@ -784,8 +781,7 @@ namespace FenroRia
             }
             else
             {
-                int iStatus = Utils.CInt(sResult);
-                HR_AccountStatus eStatus = (HR_AccountStatus)iStatus;
+                HR_AccountStatus eStatus = (HR_AccountStatus)Utils.CInt(sResult);
                 switch (eStatus)
                 {
                     case HR_AccountStatus.Banned:
@@ -886,8 +882,8 @@ namespace FenroRia
             try
             {
                 // Populate character server:
-                foreach (string sResult2Line in Utils.SubStrings(sResult, "\r\n"))
-                { LBAdd(sResult2Line); }
+                foreach (string sLine in Utils.SubStrings(sResult, "\r\n"))
+                { LBAdd(sLine); }
             }
             catch { }
 
@@ -930,8 +926,7 @@ namespace FenroRia
             }
             else
             {
-                int iStatus = Utils.CInt(sResult);
-                CL_AccountStatus eStatus = (CL_AccountStatus)iStatus;
+                CL_AccountStatus eStatus = (CL_AccountStatus)Utils.CInt(sResult);
                 switch (eStatus)
                 {
                     case CL_AccountStatus.Banned:
@@ -1032,8 +1027,8 @@ namespace FenroRia
             try
             {
                 // Populate character server:
-                foreach (string sResult2Line in Utils.SubStrings(sResult, "\r\n"))
-                { LBAdd(sResult2Line); }
+                foreach (string sLine in Utils.SubStrings(sResult, "\r\n"))
+                { LBAdd(sLine); }
             }
             catch { }
 
