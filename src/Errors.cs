@@ -48,9 +48,8 @@ public class Errors {
 
         if (bEventLog) {
             try {
-                string explorerPath = GetAllErrorDetails(e);
                 oEventLog.MachineName = Dns.GetHostName().ToUpper();
-                oEventLog.Source = GetFileFromExceptionText(explorerPath);
+                oEventLog.Source = GetFileFromExceptionText(GetAllErrorDetails(e));
                 oEventLog.Log = Utils.GetAppSetting("EventLogName");
                 oEventLog.WriteEntry(GetAllErrorDetails(e), EventLogEntryType.Error, 0, 0, Utils.StrToBytes(string.Join("\r\n", e.Data.Cast<System.Collections.DictionaryEntry>().Select(d => d.Key + ": " + d.Value).ToArray())));
             } catch { }
@@ -72,9 +71,8 @@ public class Errors {
 
         if (bEventLog) {
             try {
-                string explorerPath = GetAllErrorDetails(e);
                 oEventLog.MachineName = Dns.GetHostName().ToUpper();
-                oEventLog.Source = GetFileFromExceptionText(explorerPath);
+                oEventLog.Source = GetFileFromExceptionText(GetAllErrorDetails(e));
                 oEventLog.Log = Utils.GetAppSetting("EventLogName");
 
                 oEventLog.WriteEntry(GetAllErrorDetails(e), EventLogEntryType.Error, 0, 0, Utils.StrToBytes(string.Join("\r\n", e.Data.Cast<System.Collections.DictionaryEntry>().Select(d => d.Key + ": " + d.Value).ToArray())));
