@@ -8,7 +8,7 @@ using NUnit.Framework;
 namespace FenroRia.Tests
 {
     /// <summary>
-    /// Job 1: the start-up update as Program calls it, against the update folders of the stand-in (stubs/www).
+    /// The start-up update as Program calls it, against the update folders of the stand-in (stubs/www).
     /// The program's folder is the tests' folder here. A download window that never closes fails its test by the timeout.
     /// </summary>
     [TestFixture]

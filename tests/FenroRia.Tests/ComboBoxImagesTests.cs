@@ -6,7 +6,7 @@ using NUnit.Framework;
 namespace FenroRia.Tests
 {
     /// <summary>
-    /// Job 7: the game and mode lists draw each entry with its icon.
+    /// The game and mode lists draw each entry with its icon.
     /// </summary>
     [TestFixture]
     public class ComboBoxImagesTests

@@ -10,7 +10,7 @@ using NUnit.Framework;
 namespace FenroRia.Tests
 {
     /// <summary>
-    /// Jobs 8 and 9, and the Utils rules that the jobs rest on.
+    /// Error reports, password encryption, and the Utils rules that the program rests on.
     /// </summary>
     [TestFixture]
     public class HelperTests

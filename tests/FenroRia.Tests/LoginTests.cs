@@ -10,7 +10,7 @@ using NUnit.Framework;
 namespace FenroRia.Tests
 {
     /// <summary>
-    /// Jobs 2, 3 and 4 against the stand-in of stubs/: announcements, log-in to each game, launch.
+    /// Announcements, log-in to each game and launch, against the stand-in of stubs/.
     /// </summary>
     [TestFixture]
     public class LoginTests

@@ -6,7 +6,7 @@ using NUnit.Framework;
 namespace FenroRia.Tests
 {
     /// <summary>
-    /// Job 6 and the start: the main window with its resources and settings, the tray, dragging, the buttons' pressed images.
+    /// The start and the window: the main window with its resources and settings, the tray, dragging, the buttons' pressed images.
     /// </summary>
     [TestFixture]
     public class MainWindowTests

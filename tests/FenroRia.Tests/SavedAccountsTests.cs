@@ -5,7 +5,7 @@ using NUnit.Framework;
 namespace FenroRia.Tests
 {
     /// <summary>
-    /// Job 5: saved accounts, kept in the program's settings by SaveSettings and read back by LoadSettings.
+    /// Saved accounts, kept in the program's settings by SaveSettings and read back by LoadSettings.
     /// </summary>
     [TestFixture]
     public class SavedAccountsTests
